@@ -66,7 +66,7 @@ public class Belt : MonoBehaviour
     	// the speed; with bounds 2 and speed 1.4 at 60 fps that is about 0.047 per frame.
     	float distance = Mathf.Lerp(0, bounds, Time.smoothDeltaTime) * _beltSpeed;
 		
-		_blocks.ForEach((GameObject obj) => 
+		new List<GameObject>(_blocks).ForEach((GameObject obj) => 
         	{
         		Vector3 pos = obj.transform.localPosition;
             	pos.y -= distance;
@@ -76,8 +76,6 @@ public class Belt : MonoBehaviour
             	// current first block, which keeps spacing even.
             	if(pos.y < -(BeltLength/2))
             	{
-                    // The list is changed while ForEach walks it; List<T>.ForEach throws
-                    // InvalidOperationException when its list is modified during the walk.
                     _blocks.Remove(obj);
 					
                     GameObject previousBlock = _blocks[0];

@@ -31,7 +31,7 @@ public class MainMenu : Singleton<MainMenu> {
 	{
 		// In the full app the upsell object is pushed back to z = 10, which moves it behind the
 		// visible layer.
-		if (Singleton<GameManager>.Instance.appType == GameManager.AppType.FULL)
+		if (Singleton<GameManager>.Instance.appType == GameManager.AppType.PAID)
 		{
 			Vector3 pos = GetFullVersion.transform.position;
 			pos.z = 10f;
@@ -148,7 +148,7 @@ public class MainMenu : Singleton<MainMenu> {
 		PassportItems = new System.Collections.Generic.List<GameObject>(); 
 		for (int i = 0; i < Singleton<BeltObjectManager>.Instance.BeltObjects.Count; i++)
 		{
-			if (Singleton<BeltObjectManager>.Instance.BeltObjects[i].type == BeltObject.SpawnItemType.Screenshot)
+			if (Singleton<BeltObjectManager>.Instance.BeltObjects[i].type == BeltObject.BeltObjectType.Screenshot)
 			{
 				continue;
 			}
