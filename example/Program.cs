@@ -67,7 +67,10 @@ public static class Program
     {
         foreach (SpriteRenderer s in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
             if (s.sprite != null && s.bounds.size.x > 0 && InView(s.transform, out string at))
-                Console.WriteLine("  sprite " + s.gameObject.name + " (" + s.sprite.name + ") at " + at);
+            {
+                float turned = s.transform.rotation.eulerAngles.z;
+                Console.WriteLine("  sprite " + s.gameObject.name + " (" + s.sprite.name + ") at " + at + (Math.Abs(turned) > 0.5f ? " turned " + Math.Round(turned) : ""));
+            }
         foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType<TextMesh>())
             if (t.text != "" && InView(t.transform, out string at))
                 Console.WriteLine("  text " + t.gameObject.name + " \"" + t.text + "\" at " + at);

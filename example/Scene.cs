@@ -163,7 +163,7 @@ public static class Scene
 
     static TextMesh Text(string name, GameObject parent, float x, float y, string text)
     {
-        TextMesh mesh = Object(name, parent, x, y, -0.5f).AddComponent<TextMesh>();
+        TextMesh mesh = Object(name, parent, x, y).AddComponent<TextMesh>();
         mesh.text = text;
         return mesh;
     }

@@ -36,10 +36,11 @@ public class iTween : MonoBehaviour
         foreach (iTween t in target.GetComponents<iTween>()) t.End();
     }
 
-    // A new tween of the same kind replaces the running one; a time of 0 with no delay applies at once.
+    // A new tween of the same kind replaces the running one, which, as a destroyed component in Unity,
+    // still runs out the frame; a time of 0 with no delay applies at once.
     static void Launch(GameObject target, Kind kind, Hashtable args)
     {
-        foreach (iTween old in target.GetComponents<iTween>()) if (old.kind == kind) old.End();
+        foreach (iTween old in target.GetComponents<iTween>()) if (old.kind == kind) Destroy(old);
         iTween t = target.AddComponent<iTween>();
         t.kind = kind;
         t.args = args;
