@@ -27,10 +27,13 @@ public class GameTests
         Game.Play();
         Program.Wait(4.5f);
         Assert.Equal(GameState.PLAYING, Game.Manager.gameState);
+        Assert.DoesNotContain("Error", Game.Log.ToString());
         var types = new[] { "BeltLeft", "BeltRight" }.Select(belt => Game.Blocks(belt).Where(b => b.beltObject != null).Select(b => b.beltObject.type).ToList()).ToList();
         Assert.All(types, t => Assert.True(t.Count >= 7));
         Assert.Contains(types.SelectMany(t => t), t => t == BeltObject.BeltObjectType.BasicCat);
-        Assert.All(types, t => Assert.DoesNotContain(t.Zip(t.Skip(1)), p => p.First != BeltObject.BeltObjectType.Fruit && p.Second != BeltObject.BeltObjectType.Fruit));
+        var pairs = types.SelectMany(t => t.Zip(t.Skip(1))).ToList();
+        Assert.DoesNotContain(pairs, p => p.First != BeltObject.BeltObjectType.Fruit && p.Second != BeltObject.BeltObjectType.Fruit);
+        Assert.Contains(pairs, p => p.First == BeltObject.BeltObjectType.Fruit && p.Second == BeltObject.BeltObjectType.Fruit);
     }
 
     [Fact]
@@ -40,7 +43,9 @@ public class GameTests
         Game.Play();
         BeltBlock block = Game.InReach(cat: true);
         BeltObject cat = block.beltObject;
+        Assert.NotEqual(0, block.BeltObjectRenderer.transform.rotation.eulerAngles.z, 1);
         Game.Kick(block);
+        Assert.StartsWith("kitten", block.GetComponent<AudioSource>().clip.name);
         Assert.Equal(1, Game.Manager.Score);
         Assert.Equal(1, cat.NumSaves);
         Assert.Null(block.BeltObjectRenderer.sprite);
@@ -61,6 +66,7 @@ public class GameTests
         Game.Kick(Game.InReach(cat: true));
         Game.WaitFor(GameState.GAMEOVER);
         Assert.Contains(Object.FindObjectsOfType<Zaag>(), z => z.Blade.sprite == z.BladeBlood);
+        Assert.True(SoundManager.Instance.Saw.isPlaying);
         Assert.Equal(1, PlayerStats.GetHighscoreOriginal());
 
         Game.Manager.gameState = GameState.PLAYING;
@@ -75,8 +81,10 @@ public class GameTests
     {
         Game.Start();
         Game.Play();
-        Game.Kick(Game.InReach(cat: false));
+        BeltBlock block = Game.InReach(cat: false);
+        Game.Kick(block);
         Assert.Equal(GameState.GAMEOVER, Game.Manager.gameState);
+        Assert.Equal("splat", block.GetComponent<AudioSource>().clip.name);
     }
 
     [Fact]

@@ -40,7 +40,7 @@ public class MenuTests
         Transform strip = MainMenu.Instance.transform;
         Program.Drag(600, 300, 40, 300);
         Program.Wait(1);
-        Assert.InRange(strip.position.x, -16, -6);
+        Assert.InRange(strip.position.x, -12, -9);
 
         for (int i = 0; i < 8; i++) Program.Drag(600, 300, 40, 300);
         Program.Wait(1);
