@@ -51,7 +51,6 @@ namespace UnityEngine
     /// <summary>An orthographic view; screen points start at the bottom left, as in Unity.</summary>
     public class Camera : Component
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         public static Camera main { get { return FindObjectOfType<Camera>(); } }

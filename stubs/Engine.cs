@@ -198,9 +198,9 @@ namespace UnityEngine
                 s.started = true;
                 Call(s, "Start");
             }
-            foreach (MonoBehaviour s in scripts) if (s != null) Call(s, "Update");
+            foreach (MonoBehaviour s in scripts) Call(s, "Update");
             foreach (Routine r in routines.ToList())
-                if (r.owner != null && now >= r.wake)
+                if (now >= r.wake)
                 {
                     routines.Remove(r);
                     Resume(r);

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return Engine.FrameTime; } }
         public static float smoothDeltaTime { get { return Engine.FrameTime; } }
-        public static float time { get { return (float)Engine.now; } }
     }
 
     public static class Screen
