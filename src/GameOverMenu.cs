@@ -24,7 +24,7 @@ public class GameOverMenu : Singleton<GameOverMenu> {
 	/// </summary>
 	public void StateChanged()
 	{
-		switch (Singleton<GameManager>.Instance.gameState) {
+		switch (GameManager.Instance.gameState) {
 			case GameManager.GameState.NONE:break;
 			case GameManager.GameState.MAINMENU:
 			case GameManager.GameState.PLAYING:
@@ -40,11 +40,11 @@ public class GameOverMenu : Singleton<GameOverMenu> {
 				
 				// When this run produced an unlock, the unlock screen is shown first and the
 				// buttons stay unhooked until it is tapped away.
-				if (Singleton<BeltObjectManager>.Instance.Unlock != null)
+				if (BeltObjectManager.Instance.Unlock != null)
 				{
-					Singleton<GameOverUnlockScreen>.Instance.unlockName.text = Singleton<BeltObjectManager>.Instance.Unlock.Name;
-					Singleton<GameOverUnlockScreen>.Instance.unlockPreview.sprite = Singleton<BeltObjectManager>.Instance.Unlock.normalSprite;
-					Singleton<GameOverUnlockScreen>.Instance.ShowSelf();
+					GameOverUnlockScreen.Instance.unlockName.text = BeltObjectManager.Instance.Unlock.Name;
+					GameOverUnlockScreen.Instance.unlockPreview.sprite = BeltObjectManager.Instance.Unlock.normalSprite;
+					GameOverUnlockScreen.Instance.ShowSelf();
 					
 					EasyTouch.On_TouchStart += OnTouch_Unlock;
 				}
@@ -68,11 +68,11 @@ public class GameOverMenu : Singleton<GameOverMenu> {
 	{
 		// Touches anywhere else are ignored; only tapping the unlock screen itself dismisses it
 		// and wires up the menu buttons.
-		if (gesture.pickObject == Singleton<GameOverUnlockScreen>.Instance.gameObject)
+		if (gesture.pickObject == GameOverUnlockScreen.Instance.gameObject)
 		{
 			EasyTouch.On_TouchStart -= OnTouch_Unlock;
 			
-			Singleton<GameOverUnlockScreen>.Instance.HideSelf();
+			GameOverUnlockScreen.Instance.HideSelf();
 
 			ButtonAgain.onTouchUp += onTouch_Again;
 			ButtonMenu.onTouchUp += onTouch_Menu;
@@ -88,22 +88,22 @@ public class GameOverMenu : Singleton<GameOverMenu> {
 	{
 		// Each button rechecks the state so a tap arriving during the slide-out cannot change
 		// state twice.
-		if (Singleton<GameManager>.Instance.gameState == GameManager.GameState.GAMEOVER) {
-			Singleton<GameManager>.Instance.gameState = GameManager.GameState.PLAYING;
+		if (GameManager.Instance.gameState == GameManager.GameState.GAMEOVER) {
+			GameManager.Instance.gameState = GameManager.GameState.PLAYING;
 		}
 	}
 
 	private void onTouch_Menu()
 	{
-		if (Singleton<GameManager>.Instance.gameState == GameManager.GameState.GAMEOVER) {
-			Singleton<GameManager>.Instance.gameState = GameManager.GameState.MAINMENU;
+		if (GameManager.Instance.gameState == GameManager.GameState.GAMEOVER) {
+			GameManager.Instance.gameState = GameManager.GameState.MAINMENU;
 		}
 	}
 
 	private void onTouch_Share()
 	{
-		if (Singleton<GameManager>.Instance.gameState == GameManager.GameState.GAMEOVER) {
-			Singleton<Social>.Instance.Share();
+		if (GameManager.Instance.gameState == GameManager.GameState.GAMEOVER) {
+			Social.Instance.Share();
 		}
 	}
 }

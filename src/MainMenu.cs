@@ -31,7 +31,7 @@ public class MainMenu : Singleton<MainMenu> {
 	{
 		// In the full app the upsell object is pushed back to z = 10, which moves it behind the
 		// visible layer.
-		if (Singleton<GameManager>.Instance.appType == GameManager.AppType.PAID)
+		if (GameManager.Instance.appType == GameManager.AppType.PAID)
 		{
 			Vector3 pos = GetFullVersion.transform.position;
 			pos.z = 10f;
@@ -41,7 +41,7 @@ public class MainMenu : Singleton<MainMenu> {
 	
 	void Update()
 	{
-		if (Singleton<GameManager>.Instance.gameState == GameManager.GameState.MAINMENU)
+		if (GameManager.Instance.gameState == GameManager.GameState.MAINMENU)
 		{
 			switch (swipeState)
 			{
@@ -90,7 +90,7 @@ public class MainMenu : Singleton<MainMenu> {
 		// position.
 		iTween.Stop(gameObject);
 		
-		switch (Singleton<GameManager>.Instance.gameState) {
+		switch (GameManager.Instance.gameState) {
 			case GameManager.GameState.NONE:break;
 			case GameManager.GameState.MAINMENU:
 				
@@ -146,9 +146,9 @@ public class MainMenu : Singleton<MainMenu> {
 		float padding = 8f;
 		
 		PassportItems = new System.Collections.Generic.List<GameObject>(); 
-		for (int i = 0; i < Singleton<BeltObjectManager>.Instance.BeltObjects.Count; i++)
+		for (int i = 0; i < BeltObjectManager.Instance.BeltObjects.Count; i++)
 		{
-			if (Singleton<BeltObjectManager>.Instance.BeltObjects[i].type == BeltObject.BeltObjectType.Screenshot)
+			if (BeltObjectManager.Instance.BeltObjects[i].type == BeltObject.BeltObjectType.Screenshot)
 			{
 				continue;
 			}
@@ -156,7 +156,7 @@ public class MainMenu : Singleton<MainMenu> {
 			GameObject item = Instantiate(PassportItem, transform.position, Quaternion.identity) as GameObject;
 			item.transform.parent = transform;
 			item.transform.localPosition = new Vector3(startPosX, yPos, transform.position.z);
-			item.GetComponent<PassportScreen>().SetBeltObject(Singleton<BeltObjectManager>.Instance.BeltObjects[i]);
+			item.GetComponent<PassportScreen>().SetBeltObject(BeltObjectManager.Instance.BeltObjects[i]);
 			PassportItems.Add(item);
 			
 			startPosX += padding;
@@ -172,9 +172,9 @@ public class MainMenu : Singleton<MainMenu> {
 			PlayerStats.SetHighscoreArcade(0);
 			PlayerStats.SetHighscoreBroken(0);
 			
-			Singleton<BeltObjectManager>.Instance.ResetAllObjectData();
+			BeltObjectManager.Instance.ResetAllObjectData();
 		}
-		else if (Singleton<GameManager>.Instance.gameState == GameManager.GameState.MAINMENU)
+		else if (GameManager.Instance.gameState == GameManager.GameState.MAINMENU)
 		{
 			iTween.Stop(gameObject);
 			
@@ -240,19 +240,19 @@ public class MainMenu : Singleton<MainMenu> {
 	
 	private void onTouch_Original()
 	{
-		Singleton<GameManager>.Instance.gameType = GameManager.GameType.ORIGINAL;
-		Singleton<GameManager>.Instance.gameState = GameManager.GameState.PLAYING;
+		GameManager.Instance.gameType = GameManager.GameType.ORIGINAL;
+		GameManager.Instance.gameState = GameManager.GameState.PLAYING;
 	}
 	
 	private void onTouch_Arcade()
 	{
-		Singleton<GameManager>.Instance.gameType = GameManager.GameType.ARCADE;
-		Singleton<GameManager>.Instance.gameState = GameManager.GameState.PLAYING;
+		GameManager.Instance.gameType = GameManager.GameType.ARCADE;
+		GameManager.Instance.gameState = GameManager.GameState.PLAYING;
 	}
 	
 	private void onTouch_Broken()
 	{
-		Singleton<GameManager>.Instance.gameType = GameManager.GameType.BROKEN;
-		Singleton<GameManager>.Instance.gameState = GameManager.GameState.PLAYING;	
+		GameManager.Instance.gameType = GameManager.GameType.BROKEN;
+		GameManager.Instance.gameState = GameManager.GameState.PLAYING;	
 	}
 }

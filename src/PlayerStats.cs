@@ -42,7 +42,7 @@ public class PlayerStats {
 	/// </summary>
 	public static void SetHighscoreCurrentMode(int score)
 	{
-		switch (Singleton<GameManager>.Instance.gameType)
+		switch (GameManager.Instance.gameType)
 		{
 			case GameManager.GameType.ORIGINAL:
 				SetHighscoreOriginal(score);
@@ -63,7 +63,7 @@ public class PlayerStats {
 	{
 		int returnVal = 0;
 		
-		switch (Singleton<GameManager>.Instance.gameType)
+		switch (GameManager.Instance.gameType)
 		{
 			case GameManager.GameType.ORIGINAL:
 				returnVal = GetHighscoreOriginal();

@@ -16,7 +16,7 @@ public class ScoreScreen : MonoBehaviour {
 	{
 		iTween.Stop(gameObject);
 		
-		switch (Singleton<GameManager>.Instance.gameState) {
+		switch (GameManager.Instance.gameState) {
 			case GameManager.GameState.NONE:
 			case GameManager.GameState.MAINMENU:
 				iTween.MoveTo(gameObject, iTween.Hash("y", 12, "time", 1f, "easetype", iTween.EaseType.easeOutQuad));
@@ -25,9 +25,9 @@ public class ScoreScreen : MonoBehaviour {
 			
 				// The best score is saved only when it beats the stored one for the current mode,
 				// on entering GAMEOVER.
-				if (Singleton<GameManager>.Instance.Score > PlayerStats.GetHighscoreCurrentMode())
+				if (GameManager.Instance.Score > PlayerStats.GetHighscoreCurrentMode())
 				{
-					PlayerStats.SetHighscoreCurrentMode(Singleton<GameManager>.Instance.Score);
+					PlayerStats.SetHighscoreCurrentMode(GameManager.Instance.Score);
 				}
 				
 				iTween.MoveTo(gameObject, iTween.Hash("delay", 1f, "y", 6f, "time", 1f, "easetype", iTween.EaseType.easeOutQuad));
@@ -41,12 +41,12 @@ public class ScoreScreen : MonoBehaviour {
 
 	void Update()
 	{
-		if (Singleton<GameManager>.Instance.gameState == GameManager.GameState.PLAYING)
+		if (GameManager.Instance.gameState == GameManager.GameState.PLAYING)
 		{
-			ScoreText.text = Singleton<GameManager>.Instance.Score.ToString();
+			ScoreText.text = GameManager.Instance.Score.ToString();
 			
 			// newHighscore is set once and never cleared or read here.
-			if (!newHighscore && Singleton<GameManager>.Instance.Score > PlayerStats.GetHighscoreCurrentMode())
+			if (!newHighscore && GameManager.Instance.Score > PlayerStats.GetHighscoreCurrentMode())
 			{
 				newHighscore = true;
 			}

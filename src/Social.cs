@@ -38,19 +38,19 @@ public class Social : Singleton<Social> {
 	{
 		// Switching to SHARING slides the game-over menu away; OnCompleteShare restores GAMEOVER
 		// whatever the result.
-		Singleton<GameManager>.Instance.gameState = GameManager.GameState.SHARING;
+		GameManager.Instance.gameState = GameManager.GameState.SHARING;
 		
-		string desc = "I just saved " + Singleton<GameManager>.Instance.Score + " cats from a horrible death! Can you save more?";
+		string desc = "I just saved " + GameManager.Instance.Score + " cats from a horrible death! Can you save more?";
 		// Uses the singular wording for exactly one cat.
-		if (Singleton<GameManager>.Instance.Score == 1)
+		if (GameManager.Instance.Score == 1)
 		{
-			desc = "I just saved " + Singleton<GameManager>.Instance.Score + " cat from a horrible death! Can you save more?";
+			desc = "I just saved " + GameManager.Instance.Score + " cat from a horrible death! Can you save more?";
 		}
 		FB.Feed("", "https://social.example/app", "Cat Ready", "Cat Ready", desc, "http://media.example/share/share_img.jpg", "", "", "", "", null, OnCompleteShare);
 	}
 	
 	private void OnCompleteShare(FBResult response)	
 	{
-		Singleton<GameManager>.Instance.gameState = GameManager.GameState.GAMEOVER;
+		GameManager.Instance.gameState = GameManager.GameState.GAMEOVER;
 	}
 }

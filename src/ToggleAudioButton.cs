@@ -19,7 +19,7 @@ public class ToggleAudioButton : MonoBehaviour {
 	
 	private void OnTouch_Button()
 	{
-		Singleton<SoundManager>.Instance.ToggleSound();
+		SoundManager.Instance.ToggleSound();
 	}
 	
 	/// <summary>
@@ -27,7 +27,7 @@ public class ToggleAudioButton : MonoBehaviour {
 	/// </summary>
 	void Update()
 	{
-		if (Singleton<SoundManager>.Instance.SoundEnabled)
+		if (SoundManager.Instance.SoundEnabled)
 		{
 			spriteRenderer.sprite = SoundOnSprite;
 		}

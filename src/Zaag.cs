@@ -25,7 +25,7 @@ public class Zaag : MonoBehaviour
 	
 	public void StateChanged ()
 	{
-		GameManager.GameState state = Singleton<GameManager>.Instance.gameState;
+		GameManager.GameState state = GameManager.Instance.gameState;
 		switch (state) {
 		case GameManager.GameState.PLAYING:
 			Blade.sprite = BladeNormal;
@@ -46,12 +46,12 @@ public class Zaag : MonoBehaviour
 			case BeltObject.BeltObjectType.BasicCat:
 				Blade.sprite = BladeBlood;
 				block.beltObject.Saw (block);
-				Singleton<GameManager>.Instance.gameState = GameManager.GameState.GAMEOVER;
+				GameManager.Instance.gameState = GameManager.GameState.GAMEOVER;
 				break;
 			case BeltObject.BeltObjectType.SpecialCat:
 				Blade.sprite = BladeBlood;
 				block.beltObject.Saw (block);
-				Singleton<GameManager>.Instance.gameState = GameManager.GameState.GAMEOVER;
+				GameManager.Instance.gameState = GameManager.GameState.GAMEOVER;
 				break;
 			default:
 				break;
