@@ -184,7 +184,7 @@ public class MainMenu : Singleton<MainMenu> {
 			EasyTouch.On_TouchDown += HandleOn_TouchDown;
 			
 			swipeState = SwipeState.Dragging;
-			prevTouchPos = (Vector2)Camera.main.ScreenToWorldPoint(gesture.position);
+			prevTouchPos = Camera.main.ScreenToWorldPoint(gesture.position);
 		}
 	}
 
@@ -208,7 +208,7 @@ public class MainMenu : Singleton<MainMenu> {
 			
 			dragDistance = (Camera.main.ScreenToWorldPoint(gesture.position).x - prevTouchPos.x) * dragMultiplier;
 			
-			prevTouchPos = (Vector2)Camera.main.ScreenToWorldPoint(gesture.position);
+			prevTouchPos = Camera.main.ScreenToWorldPoint(gesture.position);
 			
 			// This check comes after the index above, which already fails on an empty list.
 			if (PassportItems.Count == 0)
