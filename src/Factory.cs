@@ -38,10 +38,10 @@ public class Factory : Singleton<Factory>
 
     void RemoveUnneededObjects()
     {
-        GameObject[] sliceables = GameObject.FindGameObjectsWithTag("CleanOnStartup");
-        for (int i = 0; i < sliceables.Length; i++)
+        GameObject[] leftovers = GameObject.FindGameObjectsWithTag("CleanOnStartup");
+        for (int i = 0; i < leftovers.Length; i++)
         {
-            Destroy(sliceables[i]);
+            Destroy(leftovers[i]);
         }
     }
     

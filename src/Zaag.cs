@@ -15,11 +15,11 @@ public class Zaag : MonoBehaviour
 	
 	void Update ()
 	{
-		Transform transform = Blade.gameObject.transform;
+		Transform bladeTransform = Blade.gameObject.transform;
 		// Rotates 15 degrees each frame, so spin speed follows frame rate.
-		transform.Rotate (Vector3.forward, - 15f);
+		bladeTransform.Rotate (Vector3.forward, - 15f);
 		Quaternion from = Blade.gameObject.transform.rotation;
-		Quaternion to = transform.rotation;
+		Quaternion to = bladeTransform.rotation;
 		Blade.gameObject.transform.rotation = Quaternion.Slerp (from, to, Time.deltaTime);
 	}
 	
