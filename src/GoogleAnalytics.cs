@@ -34,7 +34,7 @@ public class GoogleAnalytics : Singleton<GoogleAnalytics> {
 			url += "&cd=" + WWW.EscapeURL(msg);
 			url += "&t=screenview";
 			// The request is fired and never read; its result is ignored.
-			WWW wwwHit = new WWW(url);
+			new WWW(url);
 		}
 	}
 	
@@ -49,7 +49,7 @@ public class GoogleAnalytics : Singleton<GoogleAnalytics> {
 			url += "&el=" + WWW.EscapeURL(label);
 			// value defaults to 0, so an event always carries an ev parameter.
 			url += "&ev=" + value.ToString();
-			WWW wwwHit = new WWW(url);
+			new WWW(url);
 		}
 	}
 }

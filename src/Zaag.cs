@@ -25,8 +25,7 @@ public class Zaag : MonoBehaviour
 	
 	public void StateChanged ()
 	{
-		GameManager.GameState state = GameManager.Instance.gameState;
-		switch (state) {
+		switch (GameManager.Instance.gameState) {
 		case GameManager.GameState.PLAYING:
 			Blade.sprite = BladeNormal;
 			break;
