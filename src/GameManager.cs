@@ -50,7 +50,7 @@ public class GameManager : Singleton<GameManager>
                     case GameType.BROKEN:
                         _currentGameType = GameType.ORIGINAL;
                         break;
-                }
+                };
             }
         }
     }
@@ -131,7 +131,7 @@ public class GameManager : Singleton<GameManager>
                         _currentGameType = value;
                         Application.OpenURL("https://play.google.com/store/apps/details?id=nl.jallemex.CatReady");
                         break;
-                }
+                };
             }
         }
     }

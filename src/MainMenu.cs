@@ -31,7 +31,7 @@ public class MainMenu : Singleton<MainMenu> {
 	{
 		// In the full app the upsell object is pushed back to z = 10, which moves it behind the
 		// visible layer.
-		if (GameManager.Instance.appType == GameManager.AppType.PAID)
+		if (Singleton<GameManager>.Instance.appType == GameManager.AppType.PAID)
 		{
 			Vector3 pos = GetFullVersion.transform.position;
 			pos.z = 10f;

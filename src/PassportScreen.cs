@@ -110,7 +110,7 @@ public class PassportScreen : MonoBehaviour {
 		
 		// The upsell is hidden for cats playable in the free app and for every cat in the full
 		// app.
-		if ((GameManager.Instance.appType == GameManager.AppType.FREE && _beltObject.AvailableInFree) || GameManager.Instance.appType == GameManager.AppType.PAID)
+		if ((Singleton<GameManager>.Instance.appType == GameManager.AppType.FREE && _beltObject.AvailableInFree) || Singleton<GameManager>.Instance.appType == GameManager.AppType.PAID)
 		{
 			Vector3 pos = GetFullVersion.transform.position;
 			pos.z = 10f;
