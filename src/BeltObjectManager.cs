@@ -47,14 +47,13 @@ public class BeltObjectManager : Singleton<BeltObjectManager>
     
     private BeltObject getRandomFruit()
     {
-    	// Random.value can be 1, which makes the index equal Count and out of range; an empty list
-    	// also fails here.
-    	return Fruits[Mathf.FloorToInt(Random.value * Fruits.Count)];
+    	// An empty list fails here.
+    	return Fruits[Random.Range(0, Fruits.Count)];
     }
     
     private BeltObject getRandomCat()
     {
-		return Cats[Mathf.FloorToInt(Random.value * Cats.Count)];
+		return Cats[Random.Range(0, Cats.Count)];
     }	
 	
     public void StateChanged()

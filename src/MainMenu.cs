@@ -58,7 +58,7 @@ public class MainMenu : Singleton<MainMenu> {
 						iTween.MoveTo(gameObject, iTween.Hash("time", 0.2f, "x", 0, "easetype", iTween.EaseType.easeOutBack));
 						dragDistance = 0f;
 					}
-					else if (transform.position.x < -PassportItems[PassportItems.Count - 1].transform.localPosition.x)
+					else if (PassportItems.Count > 0 && transform.position.x < -PassportItems[PassportItems.Count - 1].transform.localPosition.x)
 					{
 						iTween.MoveTo(gameObject, iTween.Hash("time", 0.2f, "x", -PassportItems[PassportItems.Count - 1].transform.localPosition.x, "easetype", iTween.EaseType.easeOutBack));
 						dragDistance = 0f;
@@ -201,7 +201,7 @@ public class MainMenu : Singleton<MainMenu> {
 			{
 				dragMultiplier = 1f - transform.position.x/3f;
 			}
-			else if (transform.position.x < -PassportItems[PassportItems.Count-1].transform.localPosition.x)
+			else if (PassportItems.Count > 0 && transform.position.x < -PassportItems[PassportItems.Count-1].transform.localPosition.x)
 			{
 				dragMultiplier = 1f - Mathf.Abs(transform.position.x+PassportItems[PassportItems.Count-1].transform.localPosition.x)/3f;
 			}
@@ -210,7 +210,7 @@ public class MainMenu : Singleton<MainMenu> {
 			
 			prevTouchPos = Camera.main.ScreenToWorldPoint(gesture.position);
 			
-			// This check comes after the index above, which already fails on an empty list.
+			// With no cards there is nothing to drag.
 			if (PassportItems.Count == 0)
 			{
 				return;

@@ -70,8 +70,7 @@ public class SoundManager : Singleton<SoundManager> {
 	{
 		if (_soundEnabled)
 		{
-			// Random.value may return 1, which gives index Length, one past the end of the array.
-			source.clip = KittenAudios[Mathf.FloorToInt(Random.value * KittenAudios.Length)];
+			source.clip = KittenAudios[Random.Range(0, KittenAudios.Length)];
 			source.Play();
 		}
 	}

@@ -109,6 +109,7 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
         public static float value { get { return (float)rng.NextDouble(); } }
+        public static int Range(int min, int max) { return rng.Next(min, max); }
         public static void InitState(int seed) { rng = new System.Random(seed); }
     }
 
