@@ -192,6 +192,12 @@ public class MainMenu : Singleton<MainMenu> {
 	{
 		if (swipeState == SwipeState.Dragging)
 		{
+			// With no cards there is nothing to drag.
+			if (PassportItems.Count == 0)
+			{
+				return;
+			}
+			
 			float dragMultiplier = 1f;
 			
 			
@@ -201,7 +207,7 @@ public class MainMenu : Singleton<MainMenu> {
 			{
 				dragMultiplier = 1f - transform.position.x/3f;
 			}
-			else if (PassportItems.Count > 0 && transform.position.x < -PassportItems[PassportItems.Count-1].transform.localPosition.x)
+			else if (transform.position.x < -PassportItems[PassportItems.Count-1].transform.localPosition.x)
 			{
 				dragMultiplier = 1f - Mathf.Abs(transform.position.x+PassportItems[PassportItems.Count-1].transform.localPosition.x)/3f;
 			}
@@ -209,12 +215,6 @@ public class MainMenu : Singleton<MainMenu> {
 			dragDistance = (Camera.main.ScreenToWorldPoint(gesture.position).x - prevTouchPos.x) * dragMultiplier;
 			
 			prevTouchPos = Camera.main.ScreenToWorldPoint(gesture.position);
-			
-			// With no cards there is nothing to drag.
-			if (PassportItems.Count == 0)
-			{
-				return;
-			}
 			
 			Vector3 pos = transform.position;
 			pos.x += dragDistance;
